@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// The start-turn button, shown during pre-turn and hidden once the turn is running.
+/// </summary>
+public class StartTurn : MonoBehaviour
+{
+    void Awake()
+    {
+        // TurnManager.Instance must already be set here. The subscription must also exist before
+        // TurnManager.Start raises the first PreTurntEvent.
+        TurnManager.Instance.PreTurntEvent += OnPreTurntEvent;
+        TurnManager.Instance.TurnStartEvent += OnTurnStartEvent;
+    }
+
+    void OnTurnStartEvent()
+    {
+        gameObject.SetActive( false );
+    }
+
+    void OnPreTurntEvent()
+    {
+        gameObject.SetActive( true );
+    }
+
+    void OnMouseDown()
+    {
+        TurnManager.Instance.TurnStart();
+    }
+
+    void OnDestroy()
+    {
+        // Unsubscribes so the events don't call into a destroyed button.
+        TurnManager.Instance.PreTurntEvent -= OnPreTurntEvent;
+        TurnManager.Instance.TurnStartEvent -= OnTurnStartEvent;
+    }
+}
