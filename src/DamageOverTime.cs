@@ -49,7 +49,7 @@ public class DamageOverTime : MonoBehaviour {
 	}
 
 	void DoDamage(){
-		GetComponent<PixelMinionView>().Controller.RecieveDamage(damage);
+		GetComponent<PixelMinionView>().Controller.RecieveDamage(damage, null);
 	}
 	void AddEffect(){
 		// The effect is parented to the unit and centred on it.

@@ -47,7 +47,7 @@ public class PixelBuilding:PixelObstacle
 		// Only models with a Flag child get the owner's flag sprite.
 		if((flag=view.transform.Find("Flag"))!=null){
 			Sprite s;
-			if(owner==Owner.ally)
+			if(owner==Owner.player)
 				s=Resources.Load<Sprite>("Graphics/Flags/Flag0"+Common.player.FlagID);
 			else
 				s=Resources.Load<Sprite>("Graphics/Flags/Flag0"+Common.enemy.FlagID);
@@ -92,7 +92,7 @@ public class PixelBuilding:PixelObstacle
 		// 30.
 		if(owner==Owner.enemy)
 			TurnManager.Instance.summaryData.towerGold+=30;
-		else if(owner==Owner.ally)
+		else if(owner==Owner.player)
 			Common.enemy.Coin+=30;
 	}
 }

@@ -30,7 +30,7 @@ public class PixelCollectible : PixelInteractable {
 			name=data["name"];
 			pickUpEff=Resources.Load("Prefabs/Objects/ManaCrystal_Prefab_PickupEffect") as GameObject;
 		}
-		else if(pct==PixelCollectibleType.coin){
+		else if(pct==PixelCollectibleType.gold){
 			SimpleJSON.JSONNode data=TerrainObjectIOManager.Instance.GetDataByID(4);
 			prefab=Resources.Load<GameObject>("Prefabs/Objects/"+data["prefab"]);
 			name=data["name"];
@@ -44,13 +44,13 @@ public class PixelCollectible : PixelInteractable {
 	}
 	public void Collect(Owner o){
 		// Ally pickups go to the turn summary; enemy pickups go straight to the enemy's stock.
-		if(o==Owner.ally && pct==PixelCollectibleType.coin){
+		if(o==Owner.player && pct==PixelCollectibleType.gold){
 			TurnManager.Instance.summaryData.collectedGold+=collectValue;
 		}
-		else if(o==Owner.ally && pct==PixelCollectibleType.mana){
+		else if(o==Owner.player && pct==PixelCollectibleType.mana){
 			TurnManager.Instance.summaryData.collectedMana+=collectValue;
 		}
-		else if(o==Owner.enemy && pct==PixelCollectibleType.coin){
+		else if(o==Owner.enemy && pct==PixelCollectibleType.gold){
 			Common.enemy.Coin+=collectValue;
 		}
 		else if(o==Owner.enemy && pct==PixelCollectibleType.mana){

@@ -31,7 +31,7 @@ public class PixelProjectile : MonoBehaviour {
 
 		// Projectiles move along x only, rightwards for allies and leftwards otherwise, at 9 units
 		// per second.
-		if(parent.ObjectOwner==Owner.ally)
+		if(parent.ObjectOwner==Owner.player)
 			transform.position+=Vector3.right*Time.deltaTime*9f;
 		else
 			transform.position+=Vector3.left*Time.deltaTime*9f;

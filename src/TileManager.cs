@@ -446,7 +446,7 @@ public class PixelMinion : PixelInteractable
 			Debug.LogError("Owner set before view");
 			return;
 		}
-		if (o == Owner.user) 
+		if (o == Owner.player) 
 		{
 			Common.gameManager.playerMinions.Add (go);
 			Common.gameManager.enemyMinions.Remove (go);
@@ -613,7 +613,7 @@ public class PixelMinion : PixelInteractable
 
 	public override void Destroy ()
 	{
-		if (ObjectOwner == Owner.user) 
+		if (ObjectOwner == Owner.player) 
 		{
 			Common.gameManager.playerMinions.Remove (go);
 		}
@@ -674,7 +674,7 @@ public class PixelMinion : PixelInteractable
 		GameObject leaveEff = GameObject.Instantiate(leaveFiledEff, go.transform.position, Quaternion.identity ) as GameObject;
 		
 		leaveEff.transform.position =  new Vector3 (leaveEff.transform.position.x, leaveEff.transform.position.y, leaveEff.transform.position.z - 3f);
-		if(ObjectOwner == Owner.user)
+		if(ObjectOwner == Owner.player)
 		{
 			leaveEff.transform.eulerAngles = new Vector3(0,180,0);
 			// Reaching the far end scores for the owner before the minion is destroyed.
@@ -742,9 +742,9 @@ public class PixelMinionView : MonoBehaviour
 
 		// User minions spawn at column 0 and enemy minions at the last column, each pushed 2 units
 		// further outward.
-		Vector3 pos = (controller.ObjectOwner == Owner.user) ? PixelTerrain.GetTilePosition(0, controller.Lane): PixelTerrain.GetTilePosition(PixelTerrain.x -1, controller.Lane);
+		Vector3 pos = (controller.ObjectOwner == Owner.player) ? PixelTerrain.GetTilePosition(0, controller.Lane): PixelTerrain.GetTilePosition(PixelTerrain.x -1, controller.Lane);
 		
-		if (controller.ObjectOwner == Owner.user) 
+		if (controller.ObjectOwner == Owner.player) 
 		{
 			this.transform.position = new Vector3 (pos.x - 2,pos.y, pos.z - 0.5f);
 		} else if (controller.ObjectOwner == Owner.enemy) 
@@ -757,7 +757,7 @@ public class PixelMinionView : MonoBehaviour
 
 	public void SetDirection(){
 		
-		if (controller.ObjectOwner == Owner.user) 
+		if (controller.ObjectOwner == Owner.player) 
 		{
 			this.transform.localScale = new Vector3(1,1,1);
 			this.transform.localEulerAngles = new Vector3(0,0);
@@ -777,7 +777,7 @@ public class PixelMinionView : MonoBehaviour
 		{
 			return;
 		}
-		if (controller.ObjectOwner == Owner.user)
+		if (controller.ObjectOwner == Owner.player)
 		{
 			this.transform.position += new Vector3(controller.Speed * Time.deltaTime,0,0);
 		} else 
@@ -900,7 +900,7 @@ public class PixelMinionView : MonoBehaviour
 			deadBody.GetComponent<DeadMinion>().owner = this.gameObject.GetComponent<PixelMinionView>().Controller.ObjectOwner;
 			Common.gameManager.deadMinions.Add(deadBody);
 		}
-		if(controller.ObjectOwner == Owner.user)
+		if(controller.ObjectOwner == Owner.player)
 		{
 			Common.enemy.SmackTalk(SmackTalkType.playerMinionDied);
 			// Both this method and Destroy remove the object from the owner's list. Removing it
