@@ -26,7 +26,10 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit; the host stops when it is set.</summary>
         public static bool QuitRequested;
 
-        public static void RegisterScene(string name, Action build) => scenes.Add((name, build));
+        public static void RegisterScene(string name, Action build)
+        {
+            if (SceneIndex(name) < 0) scenes.Add((name, build));
+        }
         public static void RegisterPrefab(string path, Func<GameObject> build) => prefabBuilders[path] = build;
 
         /// <summary>Builds an asset: its scripts never run and GameObject.Find never sees it.</summary>

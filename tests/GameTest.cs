@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts the game afresh at the main menu, with its own saved progress, a seeded random
+/// and the host's output captured.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.GetTempFileName();
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("LANEBATTLE_PREFS", prefs);
+        UnityEngine.Random.InitState(11);
+        Engine.Reset();
+        GeneralSettings.IsMute = false;
+        GeneralSettings.SmackTalkEnabled = false;
+        GeneralSettings.MissionID = -1;
+        Common.NewGame();
+        Console.SetOut(output);
+        Host.Start();
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        File.Delete(prefs);
+    }
+
+    /// <summary>Typed commands, as a player types them; returns what they printed.</summary>
+    protected string Run(params string[] commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string command in commands)
+        {
+            Host.Execute(command);
+        }
+        return output.ToString();
+    }
+
+    protected static GameObject Find(string path) => GameObject.Find(path);
+
+    protected static T Get<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
+
+    /// <summary>Saved progress for a fresh player, as an earlier session would have left it.</summary>
+    protected static void Saved(int rubies, string unlockedFactions = "0,1,2")
+    {
+        PlayerPrefs.SetInt("coin", rubies);
+        PlayerPrefs.SetString("UnlockedFactions", unlockedFactions);
+        Common.NewGame();
+    }
+
+    /// <summary>A new skirmish with the first three factions (Kingdom, Undead, Demons).</summary>
+    protected void StartSkirmish()
+    {
+        Run("click GameSelection", "click newgame",
+            "drag Faction1 Slot1", "drag Faction2 Slot2", "drag Faction3 Slot3",
+            "click FactionSelection/StartButton");
+    }
+
+    protected static string Card(string name) => "Main Camera/ActionBar/" + name + "_action";
+
+    protected static int Count(string name) => Engine.LiveObjects().Count(g => g.name == name);
+}
