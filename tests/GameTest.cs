@@ -63,7 +63,32 @@ public abstract class GameTest : IDisposable
     {
         Run("click GameSelection", "click newgame",
             "drag Faction1 Slot1", "drag Faction2 Slot2", "drag Faction3 Slot3",
-            "click FactionSelection/StartButton");
+            "click FactionSelection/StartButton", "wait 1");
+    }
+
+    /// <summary>
+    /// A skirmish whose turn has started on an empty field: no enemy wave, obstacles or
+    /// collectibles, so a test places just the units it needs.
+    /// </summary>
+    protected void StartEmptyTurn()
+    {
+        StartSkirmish();
+        System.Array.Clear(Common.enemy.Ai.EnemyGrid);
+        foreach (PixelInteractable unit in Units().Where(u => u.ObjectType != PixelObjectType.building))
+        {
+            unit.Destroy();
+        }
+        Run("click Main Camera/StartTurn");
+    }
+
+    protected static PixelInteractable[] Units() => Common.gameManager.interactableInGame.Values.SelectMany(l => l).ToArray();
+
+    /// <summary>A minion summoned for owner in a lane and put at a column's tile.</summary>
+    protected static PixelMinion Place(int id, Owner owner, int lane, int column)
+    {
+        GameObject go = Common.gameManager.AddMinion(lane, id, owner);
+        go.transform.position = PixelTerrain.GetTilePosition(column, lane);
+        return go.GetComponent<PixelMinionView>().Controller;
     }
 
     protected static string Card(string name) => "Main Camera/ActionBar/" + name + "_action";
