@@ -81,6 +81,20 @@ public abstract class GameTest : IDisposable
         Run("click Main Camera/StartTurn");
     }
 
+    /// <summary>Runs frames until the condition holds, at most for the given game time.</summary>
+    protected static bool WaitFor(System.Func<bool> condition, float seconds)
+    {
+        for (float waited = 0; waited < seconds; waited += Time.deltaTime)
+        {
+            if (condition())
+            {
+                return true;
+            }
+            Engine.Step();
+        }
+        return condition();
+    }
+
     protected static PixelInteractable[] Units() => Common.gameManager.interactableInGame.Values.SelectMany(l => l).ToArray();
 
     /// <summary>A minion summoned for owner in a lane and put at a column's tile.</summary>
