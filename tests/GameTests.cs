@@ -80,14 +80,16 @@ public class GameTests : GameTest
     public void TurnEndPaysLiftsLocksAndStartsTheNextPreTurn()
     {
         StartEmptyTurn();
-        Place(7, Owner.player, 0, 15).GO.transform.position += new Vector3(0.5f, 0, 0);
-        Run("wait 1");
+        Common.gameManager.interactableInGame[0].First(u => u.ObjectOwner == Owner.enemy).RecieveDamage(1000, null);
+        new PixelCollectible(PixelTerrain.GetTile(0, 12), PixelCollectibleType.gold);
+        Place(7, Owner.player, 0, 11);
+        Run("wait 5");
         Assert.Equal(1, Common.player.Score);
         Assert.Equal(Owner.player, TurnManager.Instance.lanesWin[0]);
         Run("wait 18");
         Assert.Equal(1, TurnManager.Instance.TurnCount);
         Assert.True(TurnManager.Instance.Paused);
-        Assert.Equal(40 + GeneralSettings.goldPerRound + GeneralSettings.GoldForLaneWin, Common.player.Coin);
+        Assert.Equal(40 + GeneralSettings.goldPerRound + GeneralSettings.GoldForLaneWin + 10 + GeneralSettings.GoldForTower, Common.player.Coin);
         Assert.Equal(20 + GeneralSettings.manaPerRound, Common.player.Mana);
         Assert.Null(Find(Card("Archer")).transform.Find("New Game Object"));
         Assert.NotNull(Find(Card("Paladin")).transform.Find("New Game Object"));
