@@ -86,8 +86,8 @@ public class GameTests : GameTest
         Run("wait 5");
         Assert.Equal(1, Common.player.Score);
         Assert.Equal(Owner.player, TurnManager.Instance.lanesWin[0]);
-        Run("wait 18");
-        Assert.Equal(1, TurnManager.Instance.TurnCount);
+        Assert.True(WaitFor(() => TurnManager.Instance.TurnCount == 1, 18));
+        Run("wait 0.1");
         Assert.True(TurnManager.Instance.Paused);
         Assert.Equal(40 + GeneralSettings.goldPerRound + GeneralSettings.GoldForLaneWin + 10 + GeneralSettings.GoldForTower, Common.player.Coin);
         Assert.Equal(20 + GeneralSettings.manaPerRound, Common.player.Mana);
