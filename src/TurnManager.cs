@@ -195,7 +195,7 @@ public class TurnManager : MonoBehaviour
         // 50.
         Common.enemy.Coin += 30;
 
-        TurnEndEvent.Invoke();
+        TurnEndEvent?.Invoke();
 
         PreTurn();
     }

@@ -99,6 +99,24 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void TurnsGoOnWhenNothingIsLeftToRemoveAtTheirEnd()
+    {
+        StartEmptyTurn();
+        for (int turn = 1; turn <= 3; turn++)
+        {
+            Assert.True(WaitFor(() => TurnManager.Instance.TurnCount == turn, 20));
+            System.Array.Clear(Common.enemy.Ai.EnemyGrid);
+            foreach (PixelInteractable obstacle in Units().Where(u => u.ObjectType == PixelObjectType.obstacle))
+            {
+                obstacle.Destroy();
+            }
+            Run("wait 0.1");
+            Assert.NotNull(Find("Main Camera/StartTurn"));
+            Run("click Main Camera/StartTurn");
+        }
+    }
+
+    [Fact]
     public void CharacterSheetShowsThePickedMinion()
     {
         StartSkirmish();
