@@ -42,6 +42,11 @@ public class CombatTests : GameTest
         Assert.True(WaitFor(() => Find("Tower_Projectile") != null, 3));
         Assert.True(WaitFor(() => target.ActualHP < 20, 2));
         Assert.Equal(1, target.towerhit);
+
+        PixelInteractable enemyTower = Common.gameManager.interactableInGame[0].First(u => u.ObjectOwner == Owner.enemy);
+        enemyTower.RecieveDamage(20, null);
+        Assert.Equal("Tower_Damage1", enemyTower.Model.GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal("Flag0" + Common.enemy.FlagID, enemyTower.Model.transform.Find("Flag").GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
