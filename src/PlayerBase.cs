@@ -109,7 +109,8 @@ public class PlayerBase
     }
 
     /// <summary>
-    /// The card at i, or one whose Id is -1 where there is none.
+    /// The card at i, or one whose Id is -1 where there is none. The empty card is not a creature,
+    /// since a creature card looks its minion up.
     /// </summary>
     public Castable NextMinion(int i)
     {

@@ -46,6 +46,7 @@ public class CombatTests : GameTest
         PixelInteractable enemyTower = Common.gameManager.interactableInGame[0].First(u => u.ObjectOwner == Owner.enemy);
         enemyTower.RecieveDamage(20, null);
         Assert.Equal("Tower_Damage1", enemyTower.Model.GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Null(Common.gameManager.interactableInGame[2].First(u => u.ObjectOwner == Owner.enemy).Model.GetComponent<Renderer>().material.mainTexture);
         Assert.Equal("Flag0" + Common.enemy.FlagID, enemyTower.Model.transform.Find("Flag").GetComponent<SpriteRenderer>().sprite.name);
     }
 

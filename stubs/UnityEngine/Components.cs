@@ -131,7 +131,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material = new Material();
+        /// <summary>Each renderer, clones included, has a material of its own.</summary>
+        [NonSerialized] public Material material = new Material();
     }
     public class SpriteRenderer : Renderer { public Sprite sprite; }
     public class MeshRenderer : Renderer { }
@@ -208,12 +209,15 @@ namespace UnityEngine
     /// <summary>Holds clip names; the one playing has its time running. playAutomatically plays clip at start.</summary>
     public class Animation : Behaviour
     {
-        public List<AnimationState> states = new List<AnimationState>();
+        public List<string> clips = new List<string>();
+        [NonSerialized] List<AnimationState> playStates;
         public string clip;
         public bool playAutomatically;
         public WrapMode wrapMode;
 
-        public void AddClip(string name) => states.Add(new AnimationState { name = name });
+        List<AnimationState> states => playStates ??= clips.Select(c => new AnimationState { name = c }).ToList();
+
+        public void AddClip(string name) => clips.Add(name);
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
         public bool IsPlaying(string name) => this[name]?.playing == true;
 

@@ -148,8 +148,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies what the engine serialises: every field of the engine's own components, and the
-        /// public or [SerializeField] fields of scripts. References inside the cloned hierarchy are
+        /// Copies what the engine serialises: every field of the engine's own components but the
+        /// [NonSerialized] ones, and the public or [SerializeField] fields of scripts. References inside the cloned hierarchy are
         /// pointed at the clone's counterparts.
         /// </summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
@@ -159,7 +159,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (t == typeof(Behaviour) && f.Name != "enabled") continue;
+                    if (t == typeof(Behaviour) && f.Name != "enabled" || f.IsNotSerialized) continue;
                     if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
