@@ -219,7 +219,6 @@ namespace UnityEngine
 
         public void AddClip(string name) => clips.Add(name);
         public AnimationState this[string name] => states.FirstOrDefault(s => s.name == name);
-        public bool IsPlaying(string name) => this[name]?.playing == true;
 
         public bool Play(string name)
         {

@@ -202,7 +202,6 @@ namespace UnityEngine
             return current;
         }
         public Transform FindChild(string path) => Find(path);
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
