@@ -113,7 +113,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public const float Width = 1280, Height = 720, UnitsPerPixel = 64f / 1280;
-        public static Camera main => Engine.AllLive().FirstOrDefault(g => g.tag == "MainCamera" && g.activeInHierarchy)?.GetComponent<Camera>();
+        public static Camera main => Engine.LiveObjects().FirstOrDefault(g => g.tag == "MainCamera" && g.activeInHierarchy)?.GetComponent<Camera>();
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -169,7 +169,7 @@ namespace UnityEngine
         {
             BoxCollider best = null;
             float bestDistance = float.MaxValue;
-            foreach (GameObject go in Engine.AllLive().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0))
+            foreach (GameObject go in Engine.LiveObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0))
             {
                 foreach (BoxCollider box in go.components.OfType<BoxCollider>().Where(b => b.enabled && !b.destroyed))
                 {

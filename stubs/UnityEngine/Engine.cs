@@ -48,9 +48,7 @@ namespace UnityEngine
         }
 
         /// <summary>Every live scene object, depth first in creation order.</summary>
-        public static IEnumerable<GameObject> LiveObjects() => AllLive();
-
-        internal static IEnumerable<GameObject> AllLive()
+        public static IEnumerable<GameObject> LiveObjects()
         {
             foreach (GameObject root in roots.ToList())
                 foreach (GameObject go in Walk(root)) yield return go;

@@ -112,7 +112,7 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split('/');
-            foreach (GameObject start in Engine.AllLive().Where(g => g.activeInHierarchy))
+            foreach (GameObject start in Engine.LiveObjects().Where(g => g.activeInHierarchy))
             {
                 if (!Transform.Matches(start, parts[0], start.transform.parent == null ? Engine.roots.Where(r => r.activeSelfValue) : start.transform.parent.children.Select(c => c.gameObject))) continue;
                 Transform found = start.transform.Find(string.Join("/", parts.Skip(1)));
