@@ -54,6 +54,8 @@ public class DamageOverTime : MonoBehaviour {
 	void AddEffect(){
 		// The effect is parented to the unit and centred on it.
 		GameObject go=Instantiate(effect) as GameObject;
+		// The copy is kept, so it is the copy that is removed when the effect runs out.
+		effect=go;
 
 		go.transform.parent=transform;
 		go.transform.localPosition=Vector3.zero;

@@ -73,7 +73,8 @@ public class FactionButton : MonoBehaviour {
 	}
 
 	void OnMouseDrag() {
-		if(inSlot) {//if already in a slot dont drag it
+		// As with clicks, fewer than three unlocked factions cannot be picked.
+		if(inSlot || Common.player.UnlockedFaction.Count < 3) {//if already in a slot dont drag it
 			return;
 		}
 

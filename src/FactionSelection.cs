@@ -81,11 +81,13 @@ public class FactionSelection : MonoBehaviour {
 
 	private void UpdateFactionButtons() {
 		for (int i = 0; i < factionButtons.Length; i++) {
-			// Stops at the first button with no faction, leaving leftover buttons from the
-			// previous page.
+			// A button with no faction on this page is hidden, so no faction of another page stays
+			// on it.
 			if(i > Common.player.UnlockedFaction.Count-1 || ((i + page * 3) > Common.player.UnlockedFaction.Count-1)) {
-				return;
+				factionButtons[i].SetActive(false);
+				continue;
 			}
+			factionButtons[i].SetActive(true);
 			//if exist and unlocked
 
 			var data = FactionIOManager.Instance.GetDataByID(Common.player.UnlockedFaction[i + page * 3]);

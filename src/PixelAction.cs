@@ -242,6 +242,12 @@ public class PixelAction : MonoBehaviour
         // does not play anything.
         if (AssociatedActionID == 0 || (!TurnManager.Instance.Paused && type != ActionType.spell) || (TurnManager.Instance.Paused && type == ActionType.spell))
         {
+            // A card picked up before the phase changed still goes back to the bar.
+            if (!GetComponent<SpriteRenderer>().enabled)
+            {
+                isDragging = false;
+                ReturnToActionBar();
+            }
             return; 
         }
         if (TurnManager.Instance.TurnCount + 1 < tier)

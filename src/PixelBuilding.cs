@@ -68,9 +68,10 @@ public class PixelBuilding:PixelObstacle
 		hp.localScale=new Vector3((float)ActualHP/(float)maxHP*3f,hp.localScale.y,hp.localScale.z);
 	}
 	protected override void UpdateTexture(){
-		// Needs a DamageStates with at least five textures, since index 4 is used.
+		// Needs a DamageStates with at least five textures, since index 4 is used; others keep
+		// their texture.
 		if(view.GetComponent<DamageStates>() == null ||
-		   view.GetComponent<DamageStates>().damageStates.Length <= 0)
+		   view.GetComponent<DamageStates>().damageStates.Length < 5)
 			return;
 	
 		// Bounds are strict, so health exactly at 80, 60, 40 or 20 percent keeps the current

@@ -22,6 +22,7 @@ public class PixelProjectile : MonoBehaviour {
 		startX=transform.position.x;
 
 		initialized=true;
+		hitEffectPrefab=Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
 		name=parent.Name+"_Projectile";
 	}
 
@@ -66,7 +67,8 @@ public class PixelProjectile : MonoBehaviour {
 			break;
 		}
 	}
-	static GameObject hitEffectPrefab=Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
+	// Loaded in Init, as the engine allows no Resources.Load while it constructs a component.
+	static GameObject hitEffectPrefab;
 	void Hit(PixelInteractable target){
 		int towerModifierHit=0;
 		if(parent.ObjectType==PixelObjectType.building){

@@ -110,8 +110,12 @@ public class PixelSpell : MonoBehaviour
             if (effectType == EffectType.raise)
             {
                 // This assigns the game manager's own list rather than a copy, so the loop in
-                // Execute walks the live dead-minion or enemy list.
+                // Execute walks the live dead-minion, player or enemy list.
                 targets = Common.gameManager.deadMinions;
+            }
+            else if (effectType == EffectType.heal)
+            {
+                targets = Common.gameManager.playerMinions;
             }
             else
             {

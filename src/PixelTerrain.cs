@@ -155,11 +155,14 @@ public class PixelTerrain : MonoBehaviour
 
 	public void RemoveObstacles()
 	{
-		// Only columns 3 to 12 are cleared, so the tower columns keep their contents.
-		for (int i = 3; i < x - 3; i ++ )
+		// Columns 2 to 13, where obstacles go, are cleared, except the tower columns of odd lanes,
+		// so the towers keep their tiles.
+		for (int i = 2; i < x - 2; i ++ )
 		{
 			for (int j = 0; j < y; j++)
 			{
+				if (j % 2 == 1 && (i == 2 || i == x - 3))
+					continue;
 				terrain[i, j].GetComponent<Tile>().EmtpyTile();
 			}
 		}

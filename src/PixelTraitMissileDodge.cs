@@ -5,9 +5,10 @@ public class PixelTraitMissileDodge : PixelTrait
     // returns true if the missile should be dodge
     protected override bool IsApply()
     {
-        // Like dodge, this passes on 30 of 99 rolls, but only when the attacker's controller has a
-        // projectile.
-        if (Random.Range(1, 100) <= 30 && GetComponent<PixelMinionView>().Controller.hasProjectile)
+        // Like dodge, this passes on 30 of 99 rolls, but only when the attacker has a projectile;
+        // spells and damage over time have no attacker.
+        PixelInteractable attacker = GetComponent<PixelMinionView>().Controller.damageRecivedFrom;
+        if (Random.Range(1, 100) <= 30 && attacker != null && attacker.hasProjectile)
         {
             return true;
         }

@@ -36,6 +36,10 @@ public class ShopItem : MonoBehaviour {
 			popupComponent.MinionSlot[r].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Graphics/UnitPic/" + minionData["buttonImage"]);
 			r++;
 		}
+		// Slots this faction does not fill are emptied.
+		for (; r < popupComponent.MinionSlot.Length; r++) {
+			popupComponent.MinionSlot[r].GetComponent<SpriteRenderer>().sprite = null;
+		}
 
 		// A negative id means no spell for this faction; the previous sprite is left in place.
 		int spell_id = SpellIOManager.Instance.GetSpellByFactionName(factionData["name"]);

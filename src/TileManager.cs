@@ -27,6 +27,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 	public int recivedDamageModifier = 0;
 	public int dealtDamageModifier = 0;
 	public int damageRecived = 0;
+	public PixelInteractable damageRecivedFrom;
 	private int specialDamage = 0;
 
 
@@ -185,6 +186,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 			return;
 		}
 		damageRecived = recivedDamage;
+		damageRecivedFrom = attacker;
 		if(CanTrigger)
 		{
 			TriggerTraits(TraitType.defense);

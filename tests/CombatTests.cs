@@ -113,6 +113,13 @@ public class CombatTests : GameTest
         skeleton.RecieveDamage(100, null);
         Assert.Empty(Common.gameManager.deadMinions);
         Assert.NotNull(Find("DeathEffect_NoCorpse"));
+
+        PixelMinion dryad = Place(11, Owner.enemy, 2, 12);
+        PixelMinion archer = Place(2, Owner.player, 1, 3);
+        for (int i = 0; i < 10; i++) dryad.RecieveDamage(1, paladin);
+        Assert.Equal(dryad.MaxHP - 10, dryad.ActualHP);
+        for (int i = 0; i < 10; i++) dryad.RecieveDamage(1, archer);
+        Assert.True(dryad.ActualHP > dryad.MaxHP - 20);
     }
 
     [Fact]

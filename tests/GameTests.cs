@@ -30,6 +30,12 @@ public class GameTests : GameTest
         Assert.Contains(Common.enemy.Ai.EnemyGrid.Cast<GridElementData>(), g => g != null && g.minionID > 0);
         Assert.True(Common.enemy.Coin < 10);
         Assert.Contains("Main Camera/CoinCounter: 40", Run("look"));
+
+        Tile evenLaneColumn2 = PixelTerrain.GetTile(0, 2).GetComponent<Tile>();
+        evenLaneColumn2.IsTileEmpty();
+        Common.pixelTerrain.RemoveObstacles();
+        Assert.True(evenLaneColumn2.IsTileEmpty());
+        Assert.False(PixelTerrain.GetTile(1, 2).GetComponent<Tile>().IsTileEmpty());
     }
 
     [Fact]

@@ -17,10 +17,13 @@ public class SelectionTests : GameTest
         Run("click next");
         Assert.Equal(3, Get<FactionButton>("Faction1").associatedFaction);
         Assert.False(Get<FactionButton>("Faction1").inSlot);
+        Assert.Null(Find("Faction2"));
         Run("click next");
         Assert.Equal(1, Common.factionSelect.Page);
         Assert.Contains("Canvas/DescBG/Text: Spirits and beasts of the deep forest.", Run("drag Faction1 Slot3", "look"));
         Assert.NotNull(Find("FactionSelection/StartButton"));
+        Run("click prev");
+        Assert.Equal(1, Get<FactionButton>("Faction2").associatedFaction);
 
         Run("click FactionSelection/StartButton");
         Assert.Equal("Game", Application.loadedLevelName);
@@ -29,6 +32,16 @@ public class SelectionTests : GameTest
         Assert.Equal(new[] { "Footman_action", "Archer_action", "Paladin_action", "Imp_action", "Brute_action",
             "Warlock_action", "Wolf_action", "Dryad_action", "Treant_action" }, cards);
         Assert.Equal(new[] { 1, 3, 4, 5, 6, 7, 8 }, Common.player.Spells.Select(s => s.Id));
+    }
+
+    [Fact]
+    public void FewerThanThreeFactionsCannotBePicked()
+    {
+        Saved(0, "0,1");
+        Run("click GameSelection", "click newgame", "drag Faction1 Slot1");
+        Assert.False(Get<FactionButton>("Faction1").inSlot);
+        Assert.Equal(0, FactionSelection.SelectedFactionCount);
+        Assert.Null(Find("Faction3"));
     }
 
     [Fact]

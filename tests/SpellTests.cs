@@ -70,6 +70,11 @@ public class SpellTests : GameTest
         Assert.True(corpse == null);
         Assert.Equal("Skeleton", Common.gameManager.playerMinions.Last().name);
         Assert.Equal(200 - 10 - 15 - 10 - 15 - 20 - 15, Common.player.Mana);
+
+        Assert.NotNull(inLane.GO.transform.Find("Hellfire"));
+        Run("wait 5");
+        Assert.Null(inLane.GO.GetComponent<DamageOverTime>());
+        Assert.Null(inLane.GO.transform.Find("Hellfire"));
     }
 
     [Fact]
