@@ -68,11 +68,16 @@ namespace UnityEngine
             return messages[(type, name)] = found;
         }
 
-        /// <summary>Sends a message by name; an exception is printed, as the engine logs it.</summary>
+        /// <summary>Sends a message by name.</summary>
         public static void Send(Component c, string name)
         {
             MethodInfo m = Message(c.GetType(), name);
-            if (m == null) return;
+            if (m != null) Call(m, c);
+        }
+
+        /// <summary>An exception thrown by a script is printed, as the engine logs it.</summary>
+        static void Call(MethodInfo m, Component c)
+        {
             try { m.Invoke(c, null); }
             catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
         }
@@ -233,7 +238,6 @@ namespace UnityEngine
             sceneToLoad = null;
             foreach (GameObject go in roots.Where(r => !r.keptOnLoad).ToList()) DestroyNow(go);
             doomed.RemoveAll(d => d.obj.destroyed);
-            invokes.RemoveAll(i => i.target.destroyed);
             Application.loadedLevel = index;
             Build(scenes[index].build);
         }
@@ -269,15 +273,13 @@ namespace UnityEngine
                 if (i.target.destroyed) { invokes.Remove(i); continue; }
                 if (i.time > Time.time) continue;
                 if (i.repeat < 0) invokes.Remove(i); else i.time += i.repeat;
-                try { i.method.Invoke(i.target, null); }
-                catch (TargetInvocationException e) { Console.WriteLine(e.InnerException); }
+                Call(i.method, i.target);
             }
             foreach (var d in doomed.Where(d => d.time <= Time.time).ToList())
             {
                 doomed.Remove(d);
                 DestroyNow(d.obj);
             }
-            invokes.RemoveAll(i => i.target.destroyed);
             Input.mouseButtonDown = Input.mouseButtonUp = false;
             if (sceneToLoad is int index) LoadScene(index);
         }
