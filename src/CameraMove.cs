@@ -10,7 +10,7 @@ public class CameraMove : MonoBehaviour
 	public bool cameraDragging;
 	public float bookWidth;
 	public GameObject book;
-	private float dragSensibility = 0.08f;
+	private float dragSensitivity = 0.08f;
 	private Vector3 lastTilePos;
 
 	private void Start() {
@@ -41,7 +41,7 @@ public class CameraMove : MonoBehaviour
 			var mousePosition = Input.mousePosition;
 			Vector3 dragDelta = dragOrigin - mousePosition;
 			// Screen pixels are scaled to world units: dragging 100 pixels moves 8 units.
-			dragDelta*= dragSensibility;
+			dragDelta*= dragSensitivity;
 			Vector3 movePosition = new Vector3(dragDelta.x, 0, 0);
 
 			// Overshooting snaps to the limit instead of moving partway.

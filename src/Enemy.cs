@@ -17,7 +17,7 @@ public class Enemy : PlayerBase {
         }
     }
 
-    public List<int> AviableMinions {
+    public List<int> AvailableMinions {
         get { return chosenMinions; }
     }
 

@@ -26,7 +26,7 @@ public static class GeneralSettings
 
     public const int obstaclesPerLanePerHalf = 1;
 
-    public const bool GenerateObstabcle = true;
+    public const bool GenerateObstacle = true;
     public const bool GenerateTowers = true;
 
     private static bool isMute;

@@ -30,8 +30,8 @@ public class PixelTerrain : MonoBehaviour
 
 	public float width;
 
-	private static float tileDistanece;
-	public static float TileDistanece { get { return tileDistanece; } }
+	private static float tileDistance;
+	public static float TileDistance { get { return tileDistance; } }
 
 	private static Mission mission;
 
@@ -39,9 +39,9 @@ public class PixelTerrain : MonoBehaviour
 	{
 		// The field's left edge is the screen's left edge, and its height comes from the "bottom"
 		// object.
-		Vector3 buttomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 5));
-		Vector3 buttom = GameObject.Find("bottom").transform.position;
-		gameObject.transform.position = new Vector3(buttomLeft.x, buttom.y, 0);
+		Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 5));
+		Vector3 bottom = GameObject.Find("bottom").transform.position;
+		gameObject.transform.position = new Vector3(bottomLeft.x, bottom.y, 0);
 
 		// A negative mission id picks a random mission from 1 to 6, since the int upper bound is
 		// exclusive.
@@ -50,7 +50,7 @@ public class PixelTerrain : MonoBehaviour
 		else
 			mission = new Mission(GeneralSettings.MissionID);
 
-		// Tiles must exist before the border, towers and tileDistanece, because all of them read
+		// Tiles must exist before the border, towers and tileDistance, because all of them read
 		// terrain.
 		GenerateTerrain();
 		AddForest();
@@ -59,7 +59,7 @@ public class PixelTerrain : MonoBehaviour
 
 		// This measures tile 0 in lane 0 against tile 0 in lane 1, so it is the step between
 		// lanes.
-		tileDistanece = Vector2.Distance(terrain[0, 0].transform.position, terrain[0, 1].transform.position);
+		tileDistance = Vector2.Distance(terrain[0, 0].transform.position, terrain[0, 1].transform.position);
 	}
 
 	protected void Start()
@@ -163,7 +163,7 @@ public class PixelTerrain : MonoBehaviour
 			{
 				if (j % 2 == 1 && (i == 2 || i == x - 3))
 					continue;
-				terrain[i, j].GetComponent<Tile>().EmtpyTile();
+				terrain[i, j].GetComponent<Tile>().EmptyTile();
 			}
 		}
 		generatedObstacle = new List<PixelInteractable>();

@@ -8,8 +8,8 @@ public class StartTurn : MonoBehaviour
     void Awake()
     {
         // TurnManager.Instance must already be set here. The subscription must also exist before
-        // TurnManager.Start raises the first PreTurntEvent.
-        TurnManager.Instance.PreTurntEvent += OnPreTurntEvent;
+        // TurnManager.Start raises the first PreTurnEvent.
+        TurnManager.Instance.PreTurnEvent += OnPreTurnEvent;
         TurnManager.Instance.TurnStartEvent += OnTurnStartEvent;
     }
 
@@ -18,7 +18,7 @@ public class StartTurn : MonoBehaviour
         gameObject.SetActive( false );
     }
 
-    void OnPreTurntEvent()
+    void OnPreTurnEvent()
     {
         gameObject.SetActive( true );
     }
@@ -31,7 +31,7 @@ public class StartTurn : MonoBehaviour
     void OnDestroy()
     {
         // Unsubscribes so the events don't call into a destroyed button.
-        TurnManager.Instance.PreTurntEvent -= OnPreTurntEvent;
+        TurnManager.Instance.PreTurnEvent -= OnPreTurnEvent;
         TurnManager.Instance.TurnStartEvent -= OnTurnStartEvent;
     }
 }

@@ -10,7 +10,7 @@ public class Tile : MonoBehaviour {
 
 	/// <summary>
 	/// Also claims the tile: the first call returns true and marks it, later calls return false
-	/// until EmtpyTile.
+	/// until EmptyTile.
 	/// </summary>
 	public bool IsTileEmpty() {
 		if (hasModifier)
@@ -20,7 +20,7 @@ public class Tile : MonoBehaviour {
 		return true;
 	}
 
-	public void EmtpyTile() {
+	public void EmptyTile() {
 		hasModifier = false;
 	}
 }

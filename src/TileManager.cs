@@ -38,7 +38,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 	public GameObject Projectile { get { return projectile; } }
 	public List<SubType> ObjectSubTypes { get { return objectSubTypes; } }
 	public bool hasProjectile { get { return projectile != null; } }
-	public float Range { get { return (float)range * PixelTerrain.TileDistanece; } }
+	public float Range { get { return (float)range * PixelTerrain.TileDistance; } }
 	public bool isAOE { get {  return false; } }
 	public bool IsDead { get { return isDead; } }
 	public int Damage { get { return damage; } }
@@ -167,7 +167,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 		float dist = Vector2.Distance (other, thisGO);
 		// Distance is measured in the XY plane, so the z offsets used for layering do not affect
 		// range. Example: r = 2 reaches two tile distances.
-		return dist <= (float) PixelTerrain.TileDistanece * r;
+		return dist <= (float) PixelTerrain.TileDistance * r;
 	}
 
 
@@ -284,7 +284,7 @@ public class PixelMinion : PixelInteractable
 
 	#region Properties 
 
-	private static GameObject leaveFiledEff = Resources.Load<GameObject>("Graphics/Effects/LeaveField");
+	private static GameObject leaveFieldEff = Resources.Load<GameObject>("Graphics/Effects/LeaveField");
 
 	public float Speed {	get { return speed * speedModifier; }	}
 	public GameObject AttackEffect {	get {	return data.attackEffect;	}	}
@@ -606,7 +606,7 @@ public class PixelMinion : PixelInteractable
 		float dist = Mathf.Abs (other.x - go.transform.position.x); 
 		// Only the x gap counts. Dividing by 0.5 halves the reach: the pickup happens within half
 		// a tile distance.
-		return (dist / 0.5f) <= PixelTerrain.TileDistanece;
+		return (dist / 0.5f) <= PixelTerrain.TileDistance;
 	}
 
 	#endregion 
@@ -673,7 +673,7 @@ public class PixelMinion : PixelInteractable
 
 	public void LeaveField()
 	{
-		GameObject leaveEff = GameObject.Instantiate(leaveFiledEff, go.transform.position, Quaternion.identity ) as GameObject;
+		GameObject leaveEff = GameObject.Instantiate(leaveFieldEff, go.transform.position, Quaternion.identity ) as GameObject;
 		
 		leaveEff.transform.position =  new Vector3 (leaveEff.transform.position.x, leaveEff.transform.position.y, leaveEff.transform.position.z - 3f);
 		if(ObjectOwner == Owner.player)

@@ -9,7 +9,7 @@ public class TurnManager : MonoBehaviour
 {
     public delegate void PreTurnHandler();
 
-    public event PreTurnHandler PreTurntEvent;
+    public event PreTurnHandler PreTurnEvent;
 
     public delegate void TurnStartHandler();
 
@@ -141,7 +141,7 @@ public class TurnManager : MonoBehaviour
 
         // At least one handler must be subscribed, because invoking an event with no subscribers
         // throws.
-        PreTurntEvent.Invoke();
+        PreTurnEvent.Invoke();
     }
 
     public void TurnStart()
