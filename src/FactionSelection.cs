@@ -91,8 +91,8 @@ public class FactionSelection : MonoBehaviour {
 			//if exist and unlocked
 
 			var data = FactionIOManager.Instance.GetDataByID(Common.player.UnlockedFaction[i + page * 3]);
-			var transform = factionButtons[i].transform;
-			var image = transform.Find("Image").GetComponent<SpriteRenderer>();
+			var buttonTransform = factionButtons[i].transform;
+			var image = buttonTransform.Find("Image").GetComponent<SpriteRenderer>();
 			var sprite = Resources.Load<Sprite>(data["image"]);
 			image.sprite = sprite;
 			factionButtons[i].GetComponent<FactionButton>().associatedFaction = data["id"].AsInt;

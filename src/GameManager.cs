@@ -188,14 +188,14 @@ public class GameManager : MonoBehaviour
 
         PixelAction action = tempButton.GetComponent< PixelAction >();
         action.id = position;
-        var castable2 = Common.player.NextMinion( position );
-        tempButton.name = castable2.name + "_action";
+        var castable = Common.player.NextMinion( position );
+        tempButton.name = castable.name + "_action";
 
         // An Id of -1 means no card, so the button keeps the prefab's default type and id.
-        if ( castable2.Id != -1 )
+        if ( castable.Id != -1 )
         {
-            action.type = castable2.Type;
-            action.AssociatedActionID = castable2.Id;
+            action.type = castable.Type;
+            action.AssociatedActionID = castable.Id;
         }
 
 
@@ -225,13 +225,13 @@ public class GameManager : MonoBehaviour
 
         PixelAction spell = tempButton.GetComponent< PixelAction >();
         spell.id = position;
-        var castable2 = Common.player.NextSpell( position );
-        tempButton.name = castable2.name + "_action";
+        var castable = Common.player.NextSpell( position );
+        tempButton.name = castable.name + "_action";
 
-        if ( castable2.Id != -1 )
+        if ( castable.Id != -1 )
         {
-            spell.type = castable2.Type;
-            spell.AssociatedActionID = castable2.Id;
+            spell.type = castable.Type;
+            spell.AssociatedActionID = castable.Id;
         }
 
 

@@ -20,16 +20,16 @@ public class MainButtons : MonoBehaviour
 		dialog
 	}
 	public ButtonType type;
-	static GameObject ngt;
+	static GameObject newgameTypePanel;
 	static GameObject settingsWindow;
 	public GameObject dialog;
 
 	void Start(){
 		// The two panels are cached statically on the first button to start in scene 0 and hidden;
 		// later buttons reuse them.
-		if(ngt==null && Application.loadedLevel==0){
-			ngt=GameObject.Find("Panel_newgameType");
-			ngt.SetActive(false);
+		if(newgameTypePanel==null && Application.loadedLevel==0){
+			newgameTypePanel=GameObject.Find("Panel_newgameType");
+			newgameTypePanel.SetActive(false);
 		}
 		if(settingsWindow==null && Application.loadedLevel==0){
 			settingsWindow=GameObject.Find("Panel_Settings");
@@ -47,14 +47,14 @@ public class MainButtons : MonoBehaviour
 			break;
 			case ButtonType.GameSelection:
 			settingsWindow.SetActive(false);
-			ngt.SetActive(true);
+			newgameTypePanel.SetActive(true);
 			break;
 			case ButtonType.Mission:
 				Application.LoadLevel("MissionSelector");
 				break;
 			case ButtonType.settings:
 			settingsWindow.SetActive(true);
-			ngt.SetActive(false);
+			newgameTypePanel.SetActive(false);
 			break;
 
 			case ButtonType.ClosePopUp:
@@ -100,12 +100,12 @@ public class MainButtons : MonoBehaviour
 
 		// The click sound lives on its own object kept across loads, so it still plays when this
 		// button's scene is unloaded.
-		GameObject gameObject=new GameObject("ClickSound");
-		gameObject.AddComponent<AudioSource>();
-		gameObject.AddComponent<AutoDestroy>();
-		gameObject.GetComponent<AudioSource>().clip=Resources.Load("Sounds/_UI/Click") as AudioClip;
-		gameObject.GetComponent<AudioSource>().Play();
-		DontDestroyOnLoad(gameObject);
+		GameObject clickSound=new GameObject("ClickSound");
+		clickSound.AddComponent<AudioSource>();
+		clickSound.AddComponent<AutoDestroy>();
+		clickSound.GetComponent<AudioSource>().clip=Resources.Load("Sounds/_UI/Click") as AudioClip;
+		clickSound.GetComponent<AudioSource>().Play();
+		DontDestroyOnLoad(clickSound);
 	}
 
 	private void ChangeAudioSettings(){

@@ -46,13 +46,13 @@ public class MinionIOManager : IOManagerBase
     /// Faction names to minion ids, in data order. Factions are fetched by ids 0 to DataCount - 1,
     /// so faction ids must run contiguously from 0.
     /// </summary>
-    public List< int > GetMinionsByFaction( List< string > factionID )
+    public List< int > GetMinionsByFaction( List< string > factionNames )
     {
         List< int > outList = new List< int >();
         List< string > temp = new List< string >();
         for ( int i = 0; i <= FactionIOManager.Instance.DataCount - 1; i++ )
         {
-            if ( factionID.Contains( ( string ) FactionIOManager.Instance.GetDataByID( i )[ "name" ] ) )
+            if ( factionNames.Contains( ( string ) FactionIOManager.Instance.GetDataByID( i )[ "name" ] ) )
             {
                 temp.Add( ( string ) FactionIOManager.Instance.GetDataByID( i )[ "name" ] );
             }
@@ -99,37 +99,37 @@ public class MinionIOManager : IOManagerBase
     {
         PixelMinionData outMinion;
         outMinion = new PixelMinionData();
-        JSONNode idx = GetDataByID( id );
-        outMinion.id = idx[ "id" ].AsInt;
-        outMinion.tier = idx[ "tier" ].AsInt;
-        outMinion.HP = idx[ "hp" ].AsInt;
-        outMinion.name = (string) idx[ "name" ];
-        outMinion.range = idx[ "range" ].AsInt;
-        outMinion.attackSpeed = idx[ "attackSpeed" ].AsFloat;
-        outMinion.playCost = idx[ "playCost" ].AsInt;
-        outMinion.minionDescription = idx[ "minionDescription" ];
+        JSONNode node = GetDataByID( id );
+        outMinion.id = node[ "id" ].AsInt;
+        outMinion.tier = node[ "tier" ].AsInt;
+        outMinion.HP = node[ "hp" ].AsInt;
+        outMinion.name = (string) node[ "name" ];
+        outMinion.range = node[ "range" ].AsInt;
+        outMinion.attackSpeed = node[ "attackSpeed" ].AsFloat;
+        outMinion.playCost = node[ "playCost" ].AsInt;
+        outMinion.minionDescription = node[ "minionDescription" ];
 
 
         // A projectile is loaded only when the key is present. Attack and hit effects are always
         // looked up.
-        if ( idx[ "projectile" ] != null )
+        if ( node[ "projectile" ] != null )
         {
             outMinion.projectile =
-                Resources.Load< GameObject >( "Graphics/Effects/" + ( string ) idx[ "projectile" ] );
+                Resources.Load< GameObject >( "Graphics/Effects/" + ( string ) node[ "projectile" ] );
         }
-        outMinion.attackEffect = Resources.Load< GameObject >( "Graphics/Effects/" + (string)idx[ "attackEffect" ]);
-        outMinion.hitEffect = Resources.Load< GameObject >( "Graphics/Effects/" + ( string ) idx[ "hitEffect" ] );
-        outMinion.damage = idx[ "dmg" ].AsInt;
-        outMinion.prefabPath = "Prefabs/" + ( string ) idx[ "model" ];
+        outMinion.attackEffect = Resources.Load< GameObject >( "Graphics/Effects/" + (string)node[ "attackEffect" ]);
+        outMinion.hitEffect = Resources.Load< GameObject >( "Graphics/Effects/" + ( string ) node[ "hitEffect" ] );
+        outMinion.damage = node[ "dmg" ].AsInt;
+        outMinion.prefabPath = "Prefabs/" + ( string ) node[ "model" ];
         outMinion.traits = new List< string >();
-        for ( int j = 0; j < idx[ "traits" ].Count; j++ )
+        for ( int j = 0; j < node[ "traits" ].Count; j++ )
         {
-            outMinion.traits.Add( idx[ "traits" ][ j ] );
+            outMinion.traits.Add( node[ "traits" ][ j ] );
         }
         outMinion.subTypes = new List<string>();
-        for ( int k = 0; k < idx[ "type" ].Count; k++ )
+        for ( int k = 0; k < node[ "type" ].Count; k++ )
         {
-            outMinion.subTypes.Add( idx[ "type" ][ k ] );
+            outMinion.subTypes.Add( node[ "type" ][ k ] );
         }
         return outMinion;
     }
@@ -141,7 +141,7 @@ public class MinionIOManager : IOManagerBase
     /// </summary>
     public List< int > GetMinionsByFaction( int id )
     {
-        List< int > idx = new List< int > { id };
-        return GetMinionsByFaction( idx );
+        List< int > ids = new List< int > { id };
+        return GetMinionsByFaction( ids );
     }
 }

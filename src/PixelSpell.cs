@@ -197,8 +197,8 @@ public class PixelSpell : MonoBehaviour
             // damage effect
             if (effectType == EffectType.damage)
             {
-                PixelMinionView tt = target.GetComponent<PixelMinionView>();
-                tt.Controller.RecieveDamage(dmg, null, true);
+                PixelMinionView mv = target.GetComponent<PixelMinionView>();
+                mv.Controller.RecieveDamage(dmg, null, true);
             }
             // transformation effect
             else if (effectType == EffectType.transformation)
@@ -247,9 +247,9 @@ public class PixelSpell : MonoBehaviour
             // heal
             else if (effectType == EffectType.heal)
             {
-                PixelMinionView tt = target.GetComponent<PixelMinionView>();
+                PixelMinionView mv = target.GetComponent<PixelMinionView>();
                 // A heal restores a full max-HP amount and does not use the spell's dmg value.
-                tt.Controller.Heal(tt.Controller.MaxHP);
+                mv.Controller.Heal(mv.Controller.MaxHP);
             }
             // possess
             else if (effectType == EffectType.possess)
@@ -265,13 +265,13 @@ public class PixelSpell : MonoBehaviour
                 // others take dmg.
                 if (target.GetComponent<PixelMinionView>().Controller.ObjectOwner == Owner.player)
                 {
-                    PixelMinionView tt = target.GetComponent<PixelMinionView>();
-                    tt.Controller.Heal(tt.Controller.MaxHP);
+                    PixelMinionView mv = target.GetComponent<PixelMinionView>();
+                    mv.Controller.Heal(mv.Controller.MaxHP);
                 }
                 else
                 {
-                    PixelMinionView tt = target.GetComponent<PixelMinionView>();
-                    tt.Controller.RecieveDamage(dmg, null, true);
+                    PixelMinionView mv = target.GetComponent<PixelMinionView>();
+                    mv.Controller.RecieveDamage(dmg, null, true);
                 }
             }
         }

@@ -36,8 +36,8 @@ public class PixelTraitSlayer : PixelTrait
             // The multiplier of 1 adds the full base damage, doubling the hit; for example, damage
             // 7 adds 7.
             GetComponent<PixelMinionView>().Controller.dealtDamageModifier += Mathf.CeilToInt((float)GetComponent<PixelMinionView>().Controller.Damage * 1);
-            var cj = Instantiate(critPrefab);
-            cj.transform.position = GetComponent<PixelMinionView>().Controller.Target.Model.transform.position;
+            var critEffect = Instantiate(critPrefab);
+            critEffect.transform.position = GetComponent<PixelMinionView>().Controller.Target.Model.transform.position;
         }
     }
 }

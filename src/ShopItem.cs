@@ -46,8 +46,8 @@ public class ShopItem : MonoBehaviour {
 
 		if(spell_id >= 0) {
 			var spellData = SpellIOManager.Instance.GetDataByID(spell_id);
-			var sprite = popupComponent.Spell.GetComponent<SpriteRenderer>();
-			sprite.sprite = Resources.Load<Sprite>("Graphics/SpellPic/" + spellData["buttonImage"]);
+			var spellImage = popupComponent.Spell.GetComponent<SpriteRenderer>();
+			spellImage.sprite = Resources.Load<Sprite>("Graphics/SpellPic/" + spellData["buttonImage"]);
 		}else {
 			Debug.Log("Missing spell for faction: " + factionData["name"]);
 		}
@@ -56,8 +56,8 @@ public class ShopItem : MonoBehaviour {
 
 		if(building_id >= 0) {
 			var buildingData = TerrainObjectIOManager.Instance.GetDataByID(building_id);
-			var sprite = popupComponent.Building.GetComponent<SpriteRenderer>();
-			sprite.sprite = Resources.Load<Sprite>("Graphics/BuildingPic/" + buildingData["buttonImage"]);
+			var buildingImage = popupComponent.Building.GetComponent<SpriteRenderer>();
+			buildingImage.sprite = Resources.Load<Sprite>("Graphics/BuildingPic/" + buildingData["buttonImage"]);
 		}else {
 			Debug.Log("Missing building for faction: " + factionData["name"]);
 		}

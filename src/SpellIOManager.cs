@@ -27,7 +27,7 @@ public class SpellIOManager : IOManagerBase
     /// </summary>
     public List< int > GetSpellByFactionName( List< string > fname )
     {
-        List< int > idx = new List< int >();
+        List< int > ids = new List< int >();
         fname.Add( "all" );
         for ( int i = 0; i < data.Count; i++ )
         {
@@ -35,10 +35,10 @@ public class SpellIOManager : IOManagerBase
             {
                 continue;
             }
-            idx.Add( data[ i ][ "id" ].AsInt );
+            ids.Add( data[ i ][ "id" ].AsInt );
         }
 
-        return idx;
+        return ids;
     }
 
     /// <summary>

@@ -30,12 +30,12 @@ public class TerrainObjectIOManager : IOManagerBase
             int i = 0;
             while ( i < data.Count )
             {
-                List<int> idx = new List<int>();
+                List<int> missionIDs = new List<int>();
                 for ( int j = 0; j < data[ i ][ "missionID" ].Count; j++ )
                 {
-                    idx.Add( data[ i ][ "missionID" ][ j ].AsInt );
+                    missionIDs.Add( data[ i ][ "missionID" ][ j ].AsInt );
                 }
-                if ( idx.Contains( missionID ) )
+                if ( missionIDs.Contains( missionID ) )
                 {
                     return true;
                 }

@@ -41,8 +41,8 @@ public class UnlockQuest : MonoBehaviour {
 		}
 	}
 		void ResetText(){
-			GameObject go=GameObject.Find("Message");
-			if(go!=null){
+			GameObject message=GameObject.Find("Message");
+			if(message!=null){
 				GameObject.Find("Message").GetComponent<TextMesh>().text=string.Empty;
 			}
 		}
