@@ -59,11 +59,9 @@ public class CameraMove : MonoBehaviour
 	}
 
 	private Vector3 GetCameraWidth() {
-		Vector3 drag = new Vector3();
 		// Both points lie on the top edge, so x of the difference is the visible world width.
 		Vector3 screenTopLeft = Camera.main.ViewportToWorldPoint(new Vector3(0f,1f,0f));
 		Vector3 screenTopRight = Camera.main.ViewportToWorldPoint(new Vector3(1f,1f,0));
-		drag = screenTopRight - screenTopLeft;
-		return drag;
+		return screenTopRight - screenTopLeft;
 	}
 }

@@ -53,7 +53,7 @@ public class DamageOverTime : MonoBehaviour {
 	}
 	void AddEffect(){
 		// The effect is parented to the unit and centred on it.
-		GameObject go=Instantiate(effect) as GameObject;
+		GameObject go=Instantiate(effect);
 		// The copy is kept, so it is the copy that is removed when the effect runs out.
 		effect=go;
 

@@ -30,8 +30,7 @@ public class Enemy : PlayerBase {
         GenerateCastables();
 
         for (int i = 0; i < 3; i++) {
-            var action = RandomAction.Id;
-            actions[i] = action;
+            actions[i] = RandomAction.Id;
         }
     }
 

@@ -183,7 +183,7 @@ public class GameManager : MonoBehaviour
         actionButtonPrefab = Resources.Load( "Prefabs/UI/ActionButton" ) as GameObject;
         actionBar = GameObject.Find( "ActionBar" );
 
-        GameObject tempButton = Instantiate( actionButtonPrefab, actionBar.transform.position, Quaternion.identity ) as GameObject;
+        GameObject tempButton = Instantiate( actionButtonPrefab, actionBar.transform.position, Quaternion.identity );
         tempButton.transform.parent = actionBar.transform;
 
         PixelAction action = tempButton.GetComponent< PixelAction >();
@@ -220,7 +220,7 @@ public class GameManager : MonoBehaviour
         // AddAction runs again.
         actionBar = GameObject.Find( "SpellBar" );
 
-        GameObject tempButton = Instantiate( actionButtonPrefab, actionBar.transform.position, Quaternion.identity ) as GameObject;
+        GameObject tempButton = Instantiate( actionButtonPrefab, actionBar.transform.position, Quaternion.identity );
         tempButton.transform.parent = actionBar.transform;
 
         PixelAction spell = tempButton.GetComponent< PixelAction >();

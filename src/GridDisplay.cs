@@ -39,7 +39,7 @@ public class GridDisplay : MonoBehaviour
 		{
 			for (int i = 0; i <= 5; i++)
 			{
-				GameObject obj = (GameObject)Instantiate(slot);
+				GameObject obj = Instantiate(slot);
 				obj.transform.parent = this.transform;
 				obj.transform.localPosition = new Vector3(0, 0, 0) + (new Vector3(-i * 4.5f, -j * 4.5f, 0));
 				obj.transform.localScale = new Vector3(1, 1, 1) * 12;

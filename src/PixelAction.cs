@@ -100,7 +100,7 @@ public class PixelAction : MonoBehaviour
         // once the lock is gone.
         if (TurnManager.Instance.TurnCount + 1 >= tier)
         {
-            GameObject unlockEffect = Instantiate(unlockEffPrefab, Lock.transform.position, Quaternion.identity) as GameObject;
+            Instantiate(unlockEffPrefab, Lock.transform.position, Quaternion.identity);
             TurnManager.Instance.TurnEndEvent -= TurnEndEvent;
             Destroy(Lock);
         }
@@ -183,8 +183,7 @@ public class PixelAction : MonoBehaviour
             transform.Find("Image").gameObject.GetComponent<SpriteRenderer>().sprite =
                 Resources.Load<Sprite>("Graphics/SpellPic/" +
                                        (string)SpellIOManager.Instance.GetDataByID(actionID)["buttonImage"]);
-            var stem = Resources.Load<Sprite>("UI/RecourcePics/ManaCrystal");
-            transform.Find("Text/Icon").GetComponent<SpriteRenderer>().sprite = stem;
+            transform.Find("Text/Icon").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("UI/RecourcePics/ManaCrystal");
         }
         // This is always 5, so buttons 0 to 4 sit in the first row and 5 and up move to a second
         // row, shifted by half a space.
@@ -322,10 +321,9 @@ public class PixelAction : MonoBehaviour
     private bool CastSpell()
     {
         Tile tile      = target.GetComponent<Tile>();
-        string prefull = "Prefabs/Spells/";
         var data       = SpellIOManager.Instance.GetDataByID(actionID);
-        GameObject loaded   = Resources.Load(prefull + (string)data["model"]) as GameObject;
-        GameObject spell    = Instantiate(loaded, tile.transform.position, Quaternion.identity) as GameObject;
+        GameObject loaded   = Resources.Load("Prefabs/Spells/" + (string)data["model"]) as GameObject;
+        GameObject spell    = Instantiate(loaded, tile.transform.position, Quaternion.identity);
         // The z value of -3 puts the spell in front of the tiles.
         spell.transform.position = new Vector3(spell.transform.position.x, spell.transform.position.y, -3);
         var c                    = spell.AddComponent<PixelSpell>();

@@ -107,7 +107,7 @@ public class PixelBuildingView:MonoBehaviour{
 		get{return this.transform.FindChild("hpBar").gameObject;}
 	}
 	void Awake(){
-		GameObject go=Instantiate(hpBar) as GameObject;
+		GameObject go=Instantiate(hpBar);
 		go.transform.parent=gameObject.transform;
 		go.transform.localPosition=new Vector3(0,1.3f,0);
 		go.name="hpBar";

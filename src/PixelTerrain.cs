@@ -71,7 +71,7 @@ public class PixelTerrain : MonoBehaviour
 
 	protected void AddMissionEffect()
 	{
-		GameObject missionEffect = Instantiate(mission.Effect) as GameObject;
+		GameObject missionEffect = Instantiate(mission.Effect);
 		missionEffect.name = "Mission Effect";
 		missionEffect.transform.parent = Camera.main.transform;
 		missionEffect.transform.localPosition = new Vector3(0, 0, 10);
@@ -97,7 +97,7 @@ public class PixelTerrain : MonoBehaviour
 					lane.transform.localPosition = new Vector3(0, j * 4, j);
 				}
 
-				terrain[i, j] = Instantiate(mission.TilePrefabs) as GameObject;
+				terrain[i, j] = Instantiate(mission.TilePrefabs);
 				terrain[i, j].transform.parent = transform;
 				terrain[i, j].name = "Tile_" + i + "x" + j;
 				// Tiles are centred half a tile in, so tile 3 in lane 1 sits at (14, 6, 1).
@@ -118,7 +118,7 @@ public class PixelTerrain : MonoBehaviour
 		int amount = Mathf.CeilToInt(PixelTerrain.x / 3f);
 		for (int i = 0; i < amount; i++)
 		{
-			GameObject forest = Instantiate(mission.Border) as GameObject;
+			GameObject forest = Instantiate(mission.Border);
 			forest.transform.parent = this.transform;
 			// Top lane y 12 + 2 + 4 - 0.01 = 17.99; z = 5 puts it behind the lanes at z 0 to 3.
 			forest.transform.localPosition = new Vector3(i * 4f * 3.95f, terrain[0, y-1].transform.parent.localPosition.y + tileSize / 2 + tileSize - 0.01f, y + 1);

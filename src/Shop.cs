@@ -91,7 +91,7 @@ public class Shop : MonoBehaviour {
 			}
 
 			var factionData = FactionIOManager.Instance.GetDataByID(i-1+page*3);
-			var newItem = Instantiate(shopItemPrefab, itemHolder.transform.position, Quaternion.identity) as GameObject;
+			var newItem = Instantiate(shopItemPrefab, itemHolder.transform.position, Quaternion.identity);
 			newItem.name = "Item_"+ (i - 1);
 			newItem.transform.parent = itemHolder.transform;
 			// Items sit 8 units apart: x = 0, 8 and 16 for slots 1 to 3.

@@ -153,14 +153,14 @@ public class SpellOld : MonoBehaviour {
 				Destroy(target);
 		    }else if (effectType == EffectType.dot) {	
 				// The damage-over-time component takes over this spell object as its effect.
-				var dmgOverTime = target.AddComponent<DamageOverTime>() as DamageOverTime;
+				var dmgOverTime = target.AddComponent<DamageOverTime>();
 				dmgOverTime.Duration = duration;
 				dmgOverTime.Effect = gameObject;
 				dmgOverTime.damage = dmg;
 				
 				Destroy(gameObject);
 			}else if(effectType == EffectType.tileModifier) {
-				var newObstacle = new PixelObstacle(target, -1, Owner.player, false);
+				new PixelObstacle(target, -1, Owner.player, false);
 			}else if(effectType == EffectType.raise){
 				var deadMin = target.GetComponent<DeadMinion>();
 				// Raised minions always belong to the player, whoever owned the dead one.

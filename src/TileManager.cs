@@ -38,7 +38,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 	public GameObject Projectile { get { return projectile; } }
 	public List<SubType> ObjectSubTypes { get { return objectSubTypes; } }
 	public bool hasProjectile { get { return projectile != null; } }
-	public float Range { get { return (float)range * PixelTerrain.TileDistance; } }
+	public float Range { get { return range * PixelTerrain.TileDistance; } }
 	public bool isAOE { get {  return false; } }
 	public bool IsDead { get { return isDead; } }
 	public int Damage { get { return damage; } }
@@ -167,7 +167,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 		float dist = Vector2.Distance (other, thisGO);
 		// Distance is measured in the XY plane, so the z offsets used for layering do not affect
 		// range. Example: r = 2 reaches two tile distances.
-		return dist <= (float) PixelTerrain.TileDistance * r;
+		return dist <= PixelTerrain.TileDistance * r;
 	}
 
 
@@ -209,7 +209,7 @@ public abstract class PixelInteractable : PixelObjectBase, Attackable, Attacker
 		if(damageEffect != null)
 		{
 
-			GameObject eff = GameObject.Instantiate(damageEffect, model.transform.position, Quaternion.identity ) as GameObject;
+			GameObject eff = GameObject.Instantiate(damageEffect, model.transform.position, Quaternion.identity );
 			eff.AddComponent<AutoDestroy>();
 			eff.transform.parent = this.model.transform.parent;
 			eff.transform.position =  new Vector3 (eff.transform.position.x, eff.transform.position.y, eff.transform.position.z - 3f);
@@ -411,7 +411,7 @@ public class PixelMinion : PixelInteractable
 		// Data range 0 becomes 1, so every minion reaches at least one tile.
 		range = data.range +1;
 		
-		model = Object.Instantiate (prefab) as GameObject;
+		model = Object.Instantiate (prefab);
 		model.transform.parent = go.transform;
 		view = go.AddComponent<PixelMinionView> ();
 		model.name = "model";
@@ -673,7 +673,7 @@ public class PixelMinion : PixelInteractable
 
 	public void LeaveField()
 	{
-		GameObject leaveEff = GameObject.Instantiate(leaveFieldEff, go.transform.position, Quaternion.identity ) as GameObject;
+		GameObject leaveEff = GameObject.Instantiate(leaveFieldEff, go.transform.position, Quaternion.identity );
 		
 		leaveEff.transform.position =  new Vector3 (leaveEff.transform.position.x, leaveEff.transform.position.y, leaveEff.transform.position.z - 3f);
 		if(ObjectOwner == Owner.player)
@@ -737,7 +737,7 @@ public class PixelMinionView : MonoBehaviour
 
 		controller = pm;
 
-		GameObject hb = Instantiate (hpBar) as GameObject;
+		GameObject hb = Instantiate (hpBar);
 		hb.transform.parent = this.gameObject.transform;
 		hb.transform.localPosition = new Vector3 (-0f, 1.3f, -5);
 		hb.name = "hpBar";
@@ -802,7 +802,7 @@ public class PixelMinionView : MonoBehaviour
 		if (controller.AttackEffect != null)
 		{
 			
-			GameObject effect = Instantiate(controller.AttackEffect, this.transform.position, Quaternion.identity ) as GameObject;
+			GameObject effect = Instantiate(controller.AttackEffect, this.transform.position, Quaternion.identity );
 			effect.transform.parent = this.transform.parent;
 			effect.transform.position =  new Vector3 (effect.transform.position.x, effect.transform.position.y, effect.transform.position.z - 3f);
 			if(controller.ObjectOwner == Owner.enemy)
@@ -821,7 +821,7 @@ public class PixelMinionView : MonoBehaviour
 		if (controller.hasProjectile) 
 		{
 			
-			GameObject projectile = Instantiate (controller.Projectile) as GameObject;
+			GameObject projectile = Instantiate (controller.Projectile);
 			PixelProjectile p = projectile.AddComponent<PixelProjectile>();
 			p.Init (controller);
 			
@@ -847,7 +847,7 @@ public class PixelMinionView : MonoBehaviour
 			return;
 		}
 		stunDelay = delay;
-		GameObject stunEffect = Instantiate(stunPrefab) as GameObject;
+		GameObject stunEffect = Instantiate(stunPrefab);
 		stunEffect.transform.parent = this.transform;
 		stunEffect.transform.localPosition = Vector3.zero;
 		stunEffect.name = "StunEffect";
@@ -1153,7 +1153,7 @@ public  class PixelObstacle : PixelInteractable
 	
 	protected override void CreateView()
 	{
-		model = Object.Instantiate(prefab) as GameObject;
+		model = Object.Instantiate(prefab);
 		model.tag = "terrainElement";
 		model.transform.localScale = Vector3.one;
 		
