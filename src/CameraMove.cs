@@ -15,7 +15,7 @@ public class CameraMove : MonoBehaviour
 
 	private void Start() {
 		bookWidth = book.GetComponent<Collider>().bounds.extents.x * 2;
-		lastTilePos = PixelTerrain.GetTile(0,15).transform.position;
+		lastTilePos = PixelTerrain.GetTile(0,PixelTerrain.x - 1).transform.position;
 		// The right limit keeps the camera's half-width inside the last tile, plus 2 and minus 0.7
 		// units.
 		lastTilePos = new Vector3(lastTilePos.x + 2f - 0.7f - (GetCameraWidth().x / 2), lastTilePos.y, lastTilePos.z);

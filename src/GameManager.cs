@@ -153,9 +153,9 @@ public class GameManager : MonoBehaviour
         else if( owner == Owner.enemy)
             tempEffect.transform.position = new Vector3( minion.GO.transform.position.x - 1f, minion.GO.transform.position.y, minion.GO.transform.position.z - 3f );
 
-        // Every owner other than the enum's zero value goes to the enemy list, and its effect is
-        // turned 180°.
-        if (owner == 0)
+        // Every owner other than the player goes to the enemy list, and its effect is turned
+        // 180°.
+        if (owner == Owner.player)
         {
             playerMinions.Add( minion.GO );
         }

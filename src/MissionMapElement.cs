@@ -9,8 +9,8 @@ public class MissionMapElement : MonoBehaviour {
 	float scaleFactor=1.5f;
 	void Awake(){
 		quests=gameObject.GetComponentsInChildren<Quest>();
-		// Terrain 2 is always unlocked; others need their saved flag.
-		isUnlocked=(PlayerPrefs.GetInt("quest_"+ID)>0||ID==2)?true:false;
+		// The default mission is always unlocked; others need their saved flag.
+		isUnlocked=(PlayerPrefs.GetInt("quest_"+ID)>0||ID==GeneralSettings.DefaultMission)?true:false;
 		if(isUnlocked){
 			transform.FindChild("Lock").gameObject.SetActive(false);
 		}

@@ -185,9 +185,9 @@ public class PixelAction : MonoBehaviour
                                        (string)SpellIOManager.Instance.GetDataByID(actionID)["buttonImage"]);
             transform.Find("Text/Icon").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("UI/RecourcePics/ManaCrystal");
         }
-        // This is always 5, so buttons 0 to 4 sit in the first row and 5 and up move to a second
+        // With nine actions this is 5, so buttons 0 to 4 sit in the first row and 5 and up move to a second
         // row, shifted by half a space.
-        int half = Mathf.CeilToInt(4.5f);
+        int half = Mathf.CeilToInt(GeneralSettings.NumberOfActions / 2f);
         if (id >= half)
         {
             float space = (id - half) * buttonSpace + (buttonSpace / 2);

@@ -92,9 +92,9 @@ public class PixelBuilding:PixelObstacle
 		// Destroying an enemy tower earns the player 30 gold; losing an ally tower gives the enemy
 		// 30.
 		if(owner==Owner.enemy)
-			TurnManager.Instance.summaryData.towerGold+=30;
+			TurnManager.Instance.summaryData.towerGold+=GeneralSettings.GoldForTower;
 		else if(owner==Owner.player)
-			Common.enemy.Coin+=30;
+			Common.enemy.Coin+=GeneralSettings.GoldForTower;
 	}
 }
 

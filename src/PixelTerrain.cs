@@ -20,13 +20,13 @@ public class PixelTerrain : MonoBehaviour
 	/// <summary>
 	/// Columns per lane; indexes run 0 to 15.
 	/// </summary>
-	public static int x { get { return 16; } }
+	public static int x { get { return GeneralSettings.gameFieldWidth; } }
 	/// <summary>
 	/// Number of lanes; indexes run 0 to 3.
 	/// </summary>
-	public static int y { get { return 4; } }
+	public static int y { get { return GeneralSettings.gameFieldHeight; } }
 
-	public static int obstaclesPerLanePerHalf { get { return 1; } }
+	public static int obstaclesPerLanePerHalf { get { return GeneralSettings.obstaclesPerLanePerHalf; } }
 
 	public float width;
 
@@ -65,7 +65,7 @@ public class PixelTerrain : MonoBehaviour
 	protected void Start()
 	{
 		// 16 columns times 4 units over 2 gives 32, half the field width.
-		width = x * 4 / 2;
+		width = x * tileSize / 2;
 	}
 
 
@@ -94,14 +94,14 @@ public class PixelTerrain : MonoBehaviour
 					lane = new GameObject();
 					lane.transform.parent = this.transform;
 					lane.name = "Lane_" + j;
-					lane.transform.localPosition = new Vector3(0, j * 4, j);
+					lane.transform.localPosition = new Vector3(0, j * tileSize, j);
 				}
 
 				terrain[i, j] = Instantiate(mission.TilePrefabs);
 				terrain[i, j].transform.parent = transform;
 				terrain[i, j].name = "Tile_" + i + "x" + j;
 				// Tiles are centred half a tile in, so tile 3 in lane 1 sits at (14, 6, 1).
-				terrain[i, j].transform.localPosition = new Vector3(i * 4 + 2f, j * 4 + 2f, j);
+				terrain[i, j].transform.localPosition = new Vector3(i * tileSize + 2f, j * tileSize + 2f, j);
 				terrain[i, j].transform.localScale = terrain[i, j].transform.localScale * .6430104f;
 				terrain[i, j].transform.parent = lane.transform;
 
@@ -121,7 +121,7 @@ public class PixelTerrain : MonoBehaviour
 			GameObject forest = Instantiate(mission.Border);
 			forest.transform.parent = this.transform;
 			// Top lane y 12 + 2 + 4 - 0.01 = 17.99; z = 5 puts it behind the lanes at z 0 to 3.
-			forest.transform.localPosition = new Vector3(i * 4f * 3.95f, terrain[0, y-1].transform.parent.localPosition.y + tileSize / 2 + tileSize - 0.01f, y + 1);
+			forest.transform.localPosition = new Vector3(i * tileSize * 3.95f, terrain[0, y-1].transform.parent.localPosition.y + tileSize / 2 + tileSize - 0.01f, y + 1);
 			forest.transform.localScale = Vector3.one * 12.44148f;
 
 		}

@@ -83,14 +83,14 @@ public class Shop : MonoBehaviour {
 			Destroy(item);
 		}
 		items.Clear();
-		for(int i=1; i<=3; i++) {
+		for(int i=1; i<=maxItemToDisplay; i++) {
 			// Stops at the first slot past the last faction, so the last page may show fewer than
 			// three items.
-			if((i + page * 3) > FactionIOManager.Instance.DataCount) {
+			if((i + page * maxItemToDisplay) > FactionIOManager.Instance.DataCount) {
 				return;
 			}
 
-			var factionData = FactionIOManager.Instance.GetDataByID(i-1+page*3);
+			var factionData = FactionIOManager.Instance.GetDataByID(i-1+page*maxItemToDisplay);
 			var newItem = Instantiate(shopItemPrefab, itemHolder.transform.position, Quaternion.identity);
 			newItem.name = "Item_"+ (i - 1);
 			newItem.transform.parent = itemHolder.transform;

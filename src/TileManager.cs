@@ -812,7 +812,7 @@ public class PixelMinionView : MonoBehaviour
 		}
 		// Damage lands 0.3 s after the swing starts, roughly in step with the animation. If the
 		// target dies in that gap, DoDamage still uses the stored target.
-		Invoke("DoDamage", 0.3f);
+		Invoke("DoDamage", GeneralSettings.DamageDelay);
 		Idle();
 	}
 

@@ -28,7 +28,7 @@ public class TurnManager : MonoBehaviour
 
     public SummaryData summaryData;
 
-    public Owner[] lanesWin = new Owner[4];
+    public Owner[] lanesWin = new Owner[GeneralSettings.gameFieldHeight];
 
     private int turnCount = 0;
 
@@ -193,7 +193,7 @@ public class TurnManager : MonoBehaviour
         Common.player.Mana += summaryData.sumMana;
         // The enemy gets a flat 30 per turn plus 5 for each lane it won, so at most 30 + 4 × 5 =
         // 50.
-        Common.enemy.Coin += 30;
+        Common.enemy.Coin += GeneralSettings.goldPerRound;
 
         TurnEndEvent?.Invoke();
 
