@@ -185,8 +185,8 @@ public class PixelAction : MonoBehaviour
                                        (string)SpellIOManager.Instance.GetDataByID(actionID)["buttonImage"]);
             transform.Find("Text/Icon").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("UI/RecourcePics/ManaCrystal");
         }
-        // With nine actions this is 5, so buttons 0 to 4 sit in the first row and 5 and up move to a second
-        // row, shifted by half a space.
+        // With nine actions this is 5, so buttons 0 to 4 sit in the first row and 5 and up move to
+        // a second row, shifted by half a space.
         int half = Mathf.CeilToInt(GeneralSettings.NumberOfActions / 2f);
         if (id >= half)
         {

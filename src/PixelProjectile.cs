@@ -22,7 +22,8 @@ public class PixelProjectile : MonoBehaviour {
 		startX=transform.position.x;
 
 		initialized=true;
-		hitEffectPrefab=Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
+		if(hitEffectPrefab==null)
+			hitEffectPrefab=Resources.Load<GameObject>("Graphics/Effects/ProjectileHit");
 		name=parent.Name+"_Projectile";
 	}
 
@@ -67,7 +68,8 @@ public class PixelProjectile : MonoBehaviour {
 			break;
 		}
 	}
-	// Loaded in Init, as the engine allows no Resources.Load while it constructs a component.
+	// Loaded once, by the first Init, as the engine allows no Resources.Load while it constructs a
+	// component.
 	static GameObject hitEffectPrefab;
 	void Hit(PixelInteractable target){
 		int towerModifierHit=0;
